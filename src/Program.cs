@@ -1,3 +1,4 @@
+using System;
 using System.ServiceProcess;
 
 namespace EventMonitorCtrl
@@ -52,15 +53,14 @@ namespace EventMonitorCtrl
                 if (StartIt == true)
                 {
                     Automation.Start();
-                    // WaitForStatus has no timeout here, so if the service never reaches Running,
-                    // the tool blocks indefinitely rather than returning 1.
-                    Automation.WaitForStatus(ServiceControllerStatus.Running);
+                    // A service that never reaches Running times out, giving exit code 1.
+                    Automation.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromMinutes(2));
                     if (Automation.Status == ServiceControllerStatus.Running) status = true;
                 }
                 else
                 {
                     Automation.Stop();
-                    Automation.WaitForStatus(ServiceControllerStatus.Stopped);
+                    Automation.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromMinutes(2));
                     if (Automation.Status == ServiceControllerStatus.Stopped) status = true;
                 }
             }

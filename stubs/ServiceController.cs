@@ -36,9 +36,14 @@ namespace System.ServiceProcess
             File.WriteAllText(StatusFile, to.ToString());
         }
 
-        public void WaitForStatus(ServiceControllerStatus desiredStatus)
+        public void WaitForStatus(ServiceControllerStatus desiredStatus, TimeSpan timeout)
         {
-            while (Status != desiredStatus) Thread.Sleep(250);
+            DateTime deadline = DateTime.UtcNow + timeout;
+            while (Status != desiredStatus)
+            {
+                if (DateTime.UtcNow > deadline) throw new TimeoutException();
+                Thread.Sleep(250);
+            }
         }
     }
 }
